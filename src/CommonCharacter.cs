@@ -10,7 +10,7 @@ public class CommonCharacter : MonoBehaviour
 {
     public enum AnimStatus
     {
-        None,
+        None, Normal = None,
         Stand,
         Waiting,
         Action,

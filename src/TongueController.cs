@@ -83,7 +83,7 @@ public class TongueController : MonoBehaviour {
             comeBack();
 
             // check box kill
-            if ((int)r.extraObject == ObjectType.Box) return;
+            if ((int)r.extraObject == (int)ColliderType.Box) return;
 
 			if (((GameObject)r.resultObject).GetInstanceID() == parentAlly.GetInstanceID()) return;
 			SoundManager.Instance.PlaySingle(audioConnected);
