@@ -24,6 +24,22 @@ public static class World
         return folder;
     }
 
+    /// <summary>Starts with levels 1..level unlocked and plays level from level select.</summary>
+    public static string Play(int level)
+    {
+        string folder = Start(string.Join("&", Enumerable.Range(1, level).Select(i => i + "=0")));
+        Host.Click("Play");
+        Engine.Frame();
+        Host.Click("LevelBox", level);
+        Engine.Run(0.1f);
+        return folder;
+    }
+
+    public static T One<T>(string prefix)
+    {
+        return Named(prefix).First().GetComponent<T>();
+    }
+
     public static GameObject[] Named(string prefix)
     {
         return Engine.ActiveObjects().Where(g => g.name.StartsWith(prefix)).ToArray();

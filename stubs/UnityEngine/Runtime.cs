@@ -55,7 +55,7 @@ namespace UnityEngine
         {
             JsonObject json = new JsonObject();
             foreach (FieldInfo f in Fields(obj.GetType())) json[f.Name] = JsonSerializer.SerializeToNode(f.GetValue(obj), f.FieldType);
-            return json.ToJsonString();
+            return json.ToJsonString(new JsonSerializerOptions { Encoder = System.Text.Encodings.Web.JavaScriptEncoder.UnsafeRelaxedJsonEscaping });
         }
 
         public static void FromJsonOverwrite(string json, object objectToOverwrite)
