@@ -120,6 +120,10 @@ public class LevelTests
         Assert.Single(World.Named("Ally1"));
         Assert.Equal(1f, core.localScale.x);
         Assert.False(GameManager.Instance.isGameStarted);
+        Host.Click("Pause");
+        Engine.Run(0.5f);
+        Host.Click("Exit");
+        Assert.Equal("Level", Engine.ActiveScene);
 
         World.Play(3);
         Host.Click("Ally2");
