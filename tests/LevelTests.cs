@@ -17,9 +17,7 @@ public class LevelTests
         List<object> records = (List<object>)((Dictionary<string, object>)MiniJSON.Json.Deserialize(Common.GetLevelData()))["3"];
         string[] ids = records.Select(r => ((Dictionary<string, object>)r)["id"].ToString()).ToArray();
         Assert.Equal(ids.Count(i => i.StartsWith("Enemy")), GameObject.FindGameObjectsWithTag("Enemy").Length);
-        Dictionary<string, object> enemy2 = (Dictionary<string, object>)records[ids.ToList().IndexOf("Enemy2")];
-        Vector3 expected = Common.GetUnityPos(260, 360);
-        Assert.Equal(expected.x, Pos("Enemy2").x, 2);
+        Assert.Equal(Common.GetUnityPos(260, 360).x, Pos("Enemy2").x, 2);
         Assert.True(World.One<Enemy2Controller>("Enemy2").isFacingLeft);
         Assert.Equal(-1, World.Named("Enemy2")[0].transform.localScale.x);
         Assert.False(World.One<Enemy1Controller>("Enemy1").isFacingLeft);

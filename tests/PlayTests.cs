@@ -117,3 +117,61 @@ public class PlayTests
         Assert.True(First("Enemy2").transform.position.y > -1f);
     }
 }
+
+public class SceneryTests
+{
+    static Transform First(string prefix) { return World.Named(prefix)[0].transform; }
+
+    [Fact]
+    public void Enemy4PatrolsToItsLedgeEndWaitsAndTurns()
+    {
+        World.Play(15);
+        Engine.Run(1.5f);
+        float end = First("Enemy4").position.x;
+        Assert.InRange(end, 2.1f, 2.3f);
+        Engine.Run(1f);
+        Assert.Equal(end, First("Enemy4").position.x, 2);
+        Engine.Run(2f);
+        Assert.True(First("Enemy4").position.x < end - 0.5f);
+    }
+
+    [Fact]
+    public void AMovingPlatformShuttlesAlongItsTrackAndCarriesItsRider()
+    {
+        World.Play(11);
+        Transform platform = First("MovingPlatform");
+        Assert.InRange(platform.position.x, 1.8f, 2f);
+        Engine.Run(1.4f);
+        Assert.Equal(0.8f, platform.position.x, 2);
+        Engine.Run(3.4f);
+        Assert.Equal(3.2f, platform.position.x, 2);
+
+        World.Play(12);
+        platform = First("MovingPlatform");
+        float offset = First("Ally4").position.x - platform.position.x;
+        Engine.Run(1f);
+        Assert.True(platform.position.x < 0.3f);
+        Assert.Equal(offset, First("Ally4").position.x - platform.position.x, 1);
+    }
+
+    [Fact]
+    public void ATeleportGateSendsAnAllyToTheOtherGate()
+    {
+        World.Play(14);
+        Host.Click("Ally2");
+        Engine.Run(0.5f);
+        Assert.Equal(1.8f, First("Ally2").position.x, 1);
+        Assert.True(First("Ally2").position.y > 0f);
+    }
+
+    [Fact]
+    public void ABoxTurnsTheTongueBackUnpulled()
+    {
+        World.Play(16);
+        Vector3 box = First("Box").position;
+        Host.Click("Ally3");
+        Engine.Run(1.5f);
+        Assert.False(World.One<Ally3Controller>("Ally3").IsHooking());
+        Assert.Equal(box.x, First("Box").position.x, 1);
+    }
+}
