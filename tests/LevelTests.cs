@@ -13,10 +13,15 @@ public class LevelTests
     [Fact]
     public void LevelRecordsArePlacedFlippedAndCounted()
     {
-        World.Play(3);
-        List<object> records = (List<object>)((Dictionary<string, object>)MiniJSON.Json.Deserialize(Common.GetLevelData()))["3"];
-        string[] ids = records.Select(r => ((Dictionary<string, object>)r)["id"].ToString()).ToArray();
-        Assert.Equal(ids.Count(i => i.StartsWith("Enemy")), GameObject.FindGameObjectsWithTag("Enemy").Length);
+        Dictionary<string, object> data = (Dictionary<string, object>)MiniJSON.Json.Deserialize(Common.GetLevelData());
+        Assert.Equal(30, data.Count);
+        for (int level = 30; level >= 3; level--)
+        {
+            World.Play(level);
+            List<object> records = (List<object>)data[level.ToString()];
+            int enemies = records.Count(r => ((Dictionary<string, object>)r)["id"].ToString().StartsWith("Enemy"));
+            Assert.Equal(enemies, GameObject.FindGameObjectsWithTag("Enemy").Length);
+        }
         Assert.Equal(Common.GetUnityPos(260, 360).x, Pos("Enemy2").x, 2);
         Assert.True(World.One<Enemy2Controller>("Enemy2").isFacingLeft);
         Assert.Equal(-1, World.Named("Enemy2")[0].transform.localScale.x);
