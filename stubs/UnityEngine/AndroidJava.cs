@@ -8,7 +8,7 @@ namespace UnityEngine
 {
     public delegate void AndroidJavaRunnable();
 
-    public class AndroidJavaObject : IDisposable
+    public class AndroidJavaObject
     {
         const BindingFlags All = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static | BindingFlags.FlattenHierarchy;
         readonly object instance;
@@ -61,12 +61,9 @@ namespace UnityEngine
 
         public void Call(string methodName, params object[] args) { Invoke(methodName, args); }
         public T Call<T>(string methodName, params object[] args) { return (T)Wrap(Invoke(methodName, args), typeof(T)); }
-        public void CallStatic(string methodName, params object[] args) { Invoke(methodName, args); }
         public T CallStatic<T>(string methodName, params object[] args) { return (T)Wrap(Invoke(methodName, args), typeof(T)); }
         public T Get<T>(string fieldName) { return (T)Wrap(Field(fieldName), typeof(T)); }
         public T GetStatic<T>(string fieldName) { return (T)Wrap(Field(fieldName), typeof(T)); }
-
-        public void Dispose() { }
     }
 
     public class AndroidJavaClass : AndroidJavaObject

@@ -21,7 +21,6 @@ namespace UnityEngine
 
         public override bool Equals(object other) { return ReferenceEquals(this, other); }
         public override int GetHashCode() { return id; }
-        public override string ToString() { return name; }
 
         // A destroyed object equals null, as in Unity.
         public static bool operator ==(Object a, Object b)
@@ -68,7 +67,6 @@ namespace UnityEngine
         public string tag = "Untagged";
         public int layer;
         public Transform transform { get; private set; }
-        public GameObject gameObject { get { return this; } }
 
         public GameObject(string name = "New Game Object")
         {

@@ -151,7 +151,7 @@ namespace UnityEngine
         {
             if (a == null || b == null) return;
             Engine.SendMessage(a.gameObject, message, b);
-            if (b != null && a != null) Engine.SendMessage(b.gameObject, message, a);
+            Engine.SendMessage(b.gameObject, message, a);
         }
 
         static void PushOut(Rigidbody2D body, List<Collider2D> colliders, float dt)
