@@ -12,9 +12,14 @@ public class Ally4Controller : CommonAllyController
 
     public float explosionForce = 800f;
     public float waitToExplosion = 1f;
+    private bool isExploding;
 
    	public override void AnimAction()
    	{
+   		// Taps while the explosion is pending are ignored, so only one explosion runs.
+   		if (isExploding)
+   			return;
+   		isExploding = true;
    		base.AnimAction();
    		StartCoroutine(goingExplosion());
    	}

@@ -64,6 +64,7 @@ public class PlayTests
     {
         World.Play(4);
         Host.Click("Ally4");
+        Host.Click("Ally4");
         Engine.Run(1.1f);
         Assert.Single(World.Named("Explosion("));
         Assert.Equal(0f, World.One<SpriteRenderer>("Ally4").material.color.a);
