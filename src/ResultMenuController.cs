@@ -69,8 +69,8 @@ public class ResultMenuController : MonoBehaviour
 
     public void Win(int star, int score)
     {
-        // Only the first three stars can light up; a count of zero or less lights none, and stars
-        // must hold at least as many entries as are lit.
+        // Only the first three stars can light up; a count of zero or less lights none, the rest
+        // are hidden so none carry over from an earlier victory, and stars must hold three entries.
         for(int i = 0 ; i < 3 ; i++)
         {
             if(i < star)
@@ -78,6 +78,7 @@ public class ResultMenuController : MonoBehaviour
                 stars[i].SetActive(true);
                 stars[i].GetComponent<Animator>().SetInteger("status", 2);
             }
+            else stars[i].SetActive(false);
         }
 
         scoreGameObject.GetComponent<TextMesh>().text = "\n" + score + "\n";

@@ -10,6 +10,8 @@ public class LevelTests
 
     static string ResultText() { return World.One<TextMesh>("ResultMenu").text; }
 
+    static int ResultStars() { return World.Named("ResultMenu")[0].transform.Children().Count(c => c.gameObject.name.StartsWith("Star") && c.gameObject.activeSelf); }
+
     [Fact]
     public void LevelRecordsArePlacedFlippedAndCounted()
     {
@@ -77,20 +79,28 @@ public class LevelTests
     [Fact]
     public void AWinShowsItsResultAndSavesTheStars()
     {
-        string folder = World.Play(3);
+        string folder = World.Play(1);
+        Host.Click("Ally1");
         Host.Click("Ally2");
-        Engine.Run(6f);
+        Engine.Run(5f);
         Assert.Equal("Victory\n\n", ResultText());
-        Assert.Equal(3, World.Named("ResultMenu")[0].transform.Children().Count(c => c.gameObject.name.StartsWith("Star") && c.gameObject.activeSelf));
+        Assert.Equal(3, ResultStars());
         Assert.InRange(int.Parse(World.One<TextMesh>("Score").text.Trim()), 3 * 200 + 400, 3 * 200 + 500);
-        Assert.Contains("3=3&4=0", File.ReadAllText(Path.Combine(folder, "GameSettings.json")));
+        Assert.Contains("1=3&2=0", File.ReadAllText(Path.Combine(folder, "GameSettings.json")));
+
+        Host.Click("Center");
+        Host.Click("Ally1");
+        Engine.Run(11f);
+        Host.Click("Ally2");
+        Engine.Run(5f);
+        Assert.Equal(2, ResultStars());
 
         Engine.Reset();
         Application.persistentDataPath = folder;
         Scenes.Register();
         Engine.LoadScene("Title");
-        Assert.Equal(3, GameManager.Instance.levelStar[3]);
-        Assert.Equal(0, GameManager.Instance.levelStar[4]);
+        Assert.Equal(2, GameManager.Instance.levelStar[1]);
+        Assert.Equal(0, GameManager.Instance.levelStar[2]);
     }
 
     [Fact]
