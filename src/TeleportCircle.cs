@@ -57,12 +57,13 @@ public class TeleportCircle : MonoBehaviour
 
     void UpdateTeleportCircle(GameObject removedGameObject = null)
     {
-        // When the last tracked character leaves, only its marker is hidden and the nearest search
-        // is skipped.
-        if (objects.Count == 0 && removedGameObject != null)
+        // A character that leaves has its marker hidden; when it was the last tracked one the
+        // nearest search is skipped.
+        if (removedGameObject != null)
         {
             removedGameObject.GetComponent<CommonCharacter>().ShowTeleportCircle(false);
-            return;
+            if (objects.Count == 0)
+                return;
         }
         GameObject nearestObject = FindNearestObject();
         if (nearestObject != null)
