@@ -61,12 +61,12 @@ public class Ally2Controller : CommonAllyController
         SoundManager.Instance.PlaySingle(audioJump);
 		yield return new WaitForSeconds(waitShoot);
         SoundManager.Instance.PlaySingle(audioShoot);
-        Rigidbody2D bulletInstanceLeft = Instantiate(bullet, shootSpawnLeft.position, Quaternion.identity) as Rigidbody2D;
+        Rigidbody2D bulletInstanceLeft = Instantiate(bullet, shootSpawnLeft.position, Quaternion.identity);
         // The true flag goes with the left spawn point and false with the right one, so the two
         // bullets head in opposite directions.
         bulletInstanceLeft.GetComponent<BulletController>().StartBullet(bulletSpeed, true);
 
-        Rigidbody2D bulletInstanceRight = Instantiate(bullet, shootSpawnRight.position, Quaternion.identity) as Rigidbody2D;
+        Rigidbody2D bulletInstanceRight = Instantiate(bullet, shootSpawnRight.position, Quaternion.identity);
         bulletInstanceRight.GetComponent<BulletController>().StartBullet(bulletSpeed, false);
 
         // Splits the second wait so the animation ends 0.1 s before isJumping clears; with

@@ -25,7 +25,7 @@ public class LevelController : MonoBehaviour
 		        xPos = xLeft + j * (xBox + space);
                 current++;
 
-		        GameObject box = Instantiate(levelBox, new Vector3(xPos, yPos), Quaternion.identity) as GameObject;
+		        GameObject box = Instantiate(levelBox, new Vector3(xPos, yPos), Quaternion.identity);
 
                 // Boxes for levels with no entry in levelStar are created but never given a level
                 // number or stars.

@@ -41,7 +41,7 @@ public class RoundBuilder : MonoBehaviour
             {
                 if (obj.name == name)
                 {
-                    GameObject gameObject = Instantiate(obj, Common.GetUnityPos(x, y), Quaternion.identity) as GameObject;
+                    GameObject gameObject = Instantiate(obj, Common.GetUnityPos(x, y), Quaternion.identity);
                     // The clone's name gets Unity's "(Clone)" suffix, so prefixes are tested
                     // rather than exact names.
                     if(gameObject.name.StartsWith("Tutorial"))
@@ -72,7 +72,7 @@ public class RoundBuilder : MonoBehaviour
     public void Clear()
     {
         // Characters are found by component, and the rest of the scenery is found by tag.
-        foreach (CommonCharacter autoChar in FindObjectsOfType<CommonCharacter>() as CommonCharacter[])
+        foreach (CommonCharacter autoChar in FindObjectsOfType<CommonCharacter>())
         {
             Destroy(autoChar.gameObject);
         }
