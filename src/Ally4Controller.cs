@@ -32,8 +32,7 @@ public class Ally4Controller : CommonAllyController
    	{
    		yield return new WaitForSeconds(waitToExplosion);
         SoundManager.Instance.PlaySingle(audioExplosion);
-        Quaternion randomRotation = Quaternion.identity;
-        Instantiate(explosion, transform.position, randomRotation);
+        Instantiate(explosion, transform.position, Quaternion.identity);
         
         // Alpha 0 hides the sprite at once, while the object stays alive long enough for the
         // pushes below.

@@ -70,9 +70,7 @@ public class TongueController : MonoBehaviour {
 		// On the way back, only contact with the owning ally ends the tongue; every other hit is
 		// ignored.
 		if (isComeBack) {
-            GameObject t = (GameObject) r.resultObject;
-
-			if (t.GetInstanceID() != parentAlly.GetInstanceID()) return;
+			if (((GameObject)r.resultObject).GetInstanceID() != parentAlly.GetInstanceID()) return;
 
 			EndTongue();
 		} else {
