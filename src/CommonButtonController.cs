@@ -88,9 +88,9 @@ public class CommonButtonController : MonoBehaviour
         }
         if (state == ButtonState.SoundOn || state == ButtonState.SoundOff)
         {
-            // Icon 2 shows sound on and icon 3 shows sound off, whichever sound state was set, so
-            // the icon follows the real playback flag.
-            icons[SoundManager.Instance.isBgSoundPlaying ? 2 : 3].SetActive(true);
+            // The SoundOn or SoundOff icon shows, whichever sound state was set, so the icon
+            // follows the real playback flag.
+            icons[(int)(SoundManager.Instance.isBgSoundPlaying ? ButtonState.SoundOn : ButtonState.SoundOff)].SetActive(true);
         }
         else
         {
