@@ -11,14 +11,14 @@ public class LevelController : MonoBehaviour
 		// Builds a 5-row by 6-column grid of 30 level boxes, numbered 1 to 30 row by row from the
 		// top left.
 		float xPos, yPos;
-		float xLeft = -1.92f, xRight = 1.92f;
+		float xLeft = -1.92f, yTop = 1.92f;
 		float xBox = 0.62f;
-		float yTop = 0.75f;
+		float yBox = 0.75f;
 		float space = 0.2f;
 		int current = 0;
 		for (int i = 0; i < 5; i++) {
 		    // Row 0 sits at y 1.92 and each next row drops by 0.95, so row 4 lands at -1.88.
-		    yPos = xRight - i * (yTop + space);
+		    yPos = yTop - i * (yBox + space);
 
 		    for (int j = 0; j < 6; j++) {
 		        // Columns start at x -1.92 and step by 0.82, so column 5 lands at 2.18.

@@ -39,18 +39,18 @@ public class MovingPlatformController : MonoBehaviour
     }
 
     /// <summary>
-    /// px and psx go through the JS-pixel conversion, with 120 per psx unit; e.g. psx 3 gives kk
-    /// 360, so the ends are px ∓ 120, covering the width minus one unit.
+    /// px and psx go through the JS-pixel conversion, with 120 per psx unit; e.g. psx 3 gives
+    /// trackWidth 360, so the ends are px ∓ 120, covering the width minus one unit.
     /// </summary>
     public void StartMove(float px, float psx, bool isLeft) {
         this.isMovingLeft = isLeft;
         
-        float k = 120;
+        float tileWidth = 120;
         
-        float kk = psx * k;
+        float trackWidth = psx * tileWidth;
 
-        leftPos = new Vector3(Common.ConvertJSPXtoUnityPoint(px - kk / 2f + k / 2f, true), transform.position.y);
-        rightPos = new Vector3(Common.ConvertJSPXtoUnityPoint(px + kk / 2f - k / 2f, true), transform.position.y);
+        leftPos = new Vector3(Common.ConvertJSPXtoUnityPoint(px - trackWidth / 2f + tileWidth / 2f, true), transform.position.y);
+        rightPos = new Vector3(Common.ConvertJSPXtoUnityPoint(px + trackWidth / 2f - tileWidth / 2f, true), transform.position.y);
 
         isMoving = true;
     }
