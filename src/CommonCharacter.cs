@@ -215,19 +215,19 @@ public class CommonCharacter : MonoBehaviour
         stickyGroundDistance = Vector3.zero;
     }
 
-    public virtual void StickyGroundUpdate(Vector3 groundPostion)
+    public virtual void StickyGroundUpdate(Vector3 groundPosition)
     {
         // The first update after StickyGround records the offset from the ground, and later
         // updates keep that offset.
         if (stickyGroundDistance == Vector3.zero)
         {
-            stickyGroundDistance = transform.position - groundPostion;
+            stickyGroundDistance = transform.position - groundPosition;
         }
         else if (grounded && currentAnimStatus != AnimStatus.Action)
         {
             // Following stops while the character is airborne or acting, so jumps and actions are
             // not pinned to the platform.
-            transform.position = groundPostion + stickyGroundDistance;
+            transform.position = groundPosition + stickyGroundDistance;
         }
     }
 

@@ -14,7 +14,7 @@ public class DestroyFloorController : MonoBehaviour
 
 	public float waitDrop = 1.0f;
 
-	private bool isDroping;
+	private bool isDropping;
 
     Vector3 originalPosition;
 
@@ -38,7 +38,7 @@ public class DestroyFloorController : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (!isDroping) return;
+        if (!isDropping) return;
 
         // Shakes ±0.01 units on x around the start point; sineStrength.y is 0, so y stays put.
         transform.position = new Vector3(
@@ -50,10 +50,10 @@ public class DestroyFloorController : MonoBehaviour
 	private void OnTriggerEnter2D(Collider2D col) {
 		ReturnSet r = Common.CheckCollider(col, ColliderType.Enemy, ColliderType.Player);
 
-		// isDroping blocks a second trigger from starting another countdown while shaking.
-		if (r.result == false || isDroping) return;
+		// isDropping blocks a second trigger from starting another countdown while shaking.
+		if (r.result == false || isDropping) return;
 
-        isDroping = true;
+        isDropping = true;
 
         StartCoroutine(goingToDrop());
     }
@@ -66,6 +66,6 @@ public class DestroyFloorController : MonoBehaviour
         // Disabling the collider lets the falling floor pass through everything below it.
         bc2d.enabled = false;
 
-        isDroping = false;
+        isDropping = false;
     }
 }

@@ -24,12 +24,12 @@ public class RoundBuilder : MonoBehaviour
             string name = gameobj_data["id"].ToString().Replace("5_1", "5").Replace("5_2", "5");
             float x = float.Parse(gameobj_data["x"].ToString());
             float y = float.Parse(gameobj_data["y"].ToString());
-            bool isFilpped = false;
+            bool isFlipped = false;
             // Only the presence of "d" matters. It flips characters and sets the direction for
             // moving platforms.
             if (gameobj_data.ContainsKey("d"))
             {
-                isFilpped = true;
+                isFlipped = true;
             }
             // Enemies are counted by name even if no prefab matches, which the win check depends
             // on.
@@ -52,9 +52,9 @@ public class RoundBuilder : MonoBehaviour
                     }
                     else if(gameObject.name.StartsWith("MovingPlatform"))
                     {
-                        gameObject.GetComponent<MovingPlatformController>().StartMove(x, float.Parse(gameobj_data["sx"].ToString()), isFilpped);
+                        gameObject.GetComponent<MovingPlatformController>().StartMove(x, float.Parse(gameobj_data["sx"].ToString()), isFlipped);
                     }
-                    else if(isFilpped)
+                    else if(isFlipped)
                     {
                         gameObject.GetComponent<CommonCharacter>().Flip();
                     }

@@ -52,11 +52,11 @@ public class SoundManager : MonoBehaviour
     public void PlayRandomSfx(params AudioClip[] clips)
     {
         // pick random sfx
-        int ramdomIndex = Random.Range(0, clips.Length);
-        float ramdomPitch = Random.Range(lowPitchRange, highPitchRange);
+        int randomIndex = Random.Range(0, clips.Length);
+        float randomPitch = Random.Range(lowPitchRange, highPitchRange);
         // The pitch stays set for later PlaySingle calls too, until the next random pick.
-        efxSource.pitch = ramdomPitch;
+        efxSource.pitch = randomPitch;
 
-        PlaySingle(clips[ramdomIndex]);
+        PlaySingle(clips[randomIndex]);
     }
 }

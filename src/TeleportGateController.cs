@@ -43,7 +43,7 @@ public class TeleportGateController : MonoBehaviour
             return;
         }
 
-        otherGate.GetComponent<TeleportGateController>().WaitTelelport();
+        otherGate.GetComponent<TeleportGateController>().WaitTeleport();
         if (col.tag == "Player")
         {
             col.gameObject.transform.position = otherGate.transform.position;
@@ -62,7 +62,7 @@ public class TeleportGateController : MonoBehaviour
         if (isWaitTeleport) isWaitTeleport = false;
     }
 
-    public void WaitTelelport()
+    public void WaitTeleport()
     {
         isWaitTeleport = true;
     }
